@@ -253,9 +253,9 @@ public class _gameController : MonoBehaviour {
 					CPUTurn();											//call the CPU's simulated "touch"
 				}
 			}else if(numberOfHumans == 0 && turnOne == true){			//if no humans, the CPU goes first
-				CPUTurn();
 				strawDeleted = false;
 				playable = true;
+				CPUTurn();
 				turnOne = false;
 			}
 
@@ -496,7 +496,7 @@ public class _gameController : MonoBehaviour {
 						muted = false;
 						speakerCurrent = soundOn;
 						AudioListener.volume = 1;
-						soundString =  " Sound: ON ";
+						soundString =  " Sound: ON";
 						
 					}else{												//mute the audio, set the textures
 						PlayerPrefs.SetInt("sound", 0);
