@@ -109,9 +109,7 @@ namespace UnityEngine {
 			SendAll("FixedUpdate");
 			Step();
 			if (touched != null) {
-				foreach (MonoBehaviour m in touched.components.OfType<MonoBehaviour>().ToArray()) {
-					Send(m, "OnMouseDown");
-				}
+				SendTo(touched, "OnMouseDown");
 			}
 			SendAll("Update");
 			foreach (Routine r in routines.ToArray()) {
@@ -145,6 +143,12 @@ namespace UnityEngine {
 				if (m.started) {
 					Send(m, message);
 				}
+			}
+		}
+
+		static void SendTo(GameObject go, string message, params object[] args) {
+			foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().ToArray()) {
+				Send(m, message, args);
 			}
 		}
 
@@ -202,6 +206,8 @@ namespace UnityEngine {
 		static void Step() {
 			GameObject[] live = scene.Where(g => g.activeSelf).ToArray();
 			Collider[] boxes = live.SelectMany(g => g.components.OfType<Collider>()).ToArray();
+			Collider[] solids = boxes.Where(c => !c.isTrigger && c.gameObject.rigidbody == null).ToArray();
+			Collider[] triggers = boxes.Where(c => c.isTrigger).ToArray();
 			foreach (GameObject g in live) {
 				Rigidbody body = g.rigidbody;
 				if (body == null) {
@@ -210,12 +216,10 @@ namespace UnityEngine {
 				Collider box = g.GetComponent<Collider>();
 				Vector3 p = g.transform.position, half = box == null ? Vector3.zero : box.size * 0.5f;
 				float bottom = p.y - half.y, ground = float.MinValue;
-				foreach (Collider c in boxes) {
-					if (!c.isTrigger && c.gameObject.rigidbody == null) {
-						float top = c.TopAt(p.x, p.z);
-						if (top <= bottom + 1e-4f && top > ground) {
-							ground = top;
-						}
+				foreach (Collider c in solids) {
+					float top = c.TopAt(p.x, p.z);
+					if (top <= bottom + 1e-4f && top > ground) {
+						ground = top;
 					}
 				}
 				body.speed -= 9.81f * Time.fixedDeltaTime;
@@ -229,14 +233,12 @@ namespace UnityEngine {
 				if (box == null) {
 					continue;
 				}
-				foreach (Collider c in boxes.Where(c => c.isTrigger)) {
+				foreach (Collider c in triggers) {
 					Tuple<Collider, Rigidbody> pair = Tuple.Create(c, body);
 					if (!c.Holds(g.transform.position, half)) {
 						inside.Remove(pair);
 					} else if (inside.Add(pair)) {
-						foreach (MonoBehaviour m in c.gameObject.components.OfType<MonoBehaviour>().ToArray()) {
-							Send(m, "OnTriggerEnter", box);
-						}
+						SendTo(c.gameObject, "OnTriggerEnter", box);
 					}
 				}
 			}
