@@ -271,6 +271,7 @@ public class _gameController : MonoBehaviour {
 				endNotCalled = true;								//endgame can be called again
 				playable = true;									//touches are possible again
 				pointsThisTurn = 0;									//no points scored yet this turn
+				strawDeleted = false;								//no straw pulled yet this turn
 				turnOne = true;										//the CPU may take the first turn							
 		
 				numberOfHumans = newNumberOfHumans;					//reset human and cpu number for the new game

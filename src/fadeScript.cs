@@ -32,8 +32,10 @@ public class fadeScript : MonoBehaviour {
 	
 	void OnGUI(){
 		if(activeFade){
-			// Alpha moves at fadeSpeed per second and is clamped between 0 and 1.
-			alpha += fadeDir * fadeSpeed * Time.deltaTime;
+			// Alpha moves at fadeSpeed per second and is clamped between 0 and 1; OnGUI runs for
+			// several events a frame, so alpha moves on the repaint alone.
+			if(Event.current.type == EventType.Repaint)
+				alpha += fadeDir * fadeSpeed * Time.deltaTime;
 			alpha = Mathf.Clamp01 (alpha);
 			
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, alpha);

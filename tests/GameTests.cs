@@ -205,6 +205,12 @@ public class GameTests {
 		Launch();
 		StartGame(2, 0);
 		Engine.Wait(3f);
+		Transform bouncing = Marbles[0].transform;					//falls in, bounces out of the trigger, falls back in
+		for (int i = 0; i < 2; i++) {
+			bouncing.position = new Vector3(0f, -1.2f, 0f);
+			Engine.Wait(0.5f);
+		}
+		Assert.Equal(new[] { 1, 0 }, ScoreValues());
 		while (Straws.Length > 0 && !WinnerShown()) {
 			int current = CurrentPlayer(), fallen = Marbles.Count(m => !m.activeMarble);
 			int[] before = ScoreValues();

@@ -376,6 +376,16 @@ namespace UnityEngine {
 		}
 	}
 
+	public enum EventType {
+		Repaint,
+	}
+
+	/// <summary>The GUI event that OnGUI handles: the stand-in's one OnGUI pass a frame is the repaint.</summary>
+	public class Event {
+		public static readonly Event current = new Event();
+		public EventType type { get { return EventType.Repaint; } }
+	}
+
 	/// <summary>Records each control in Engine.Drawn; a button is pressed by a touch inside its rect, once a frame.</summary>
 	public static class GUI {
 		public static Color color = Color.white;
