@@ -206,28 +206,28 @@ public class _gameController : MonoBehaviour {
 		
 		if (gameActive) {
 			
-			bool b = true;
+			bool noMarblesRemaining = true;
 			
 			// A marble counts as remaining until pointTracker clears activeMarble; when none
 			// remain, EndGame starts once, guarded by endNotCalled.
 			foreach(GameObject m in marbles) {							//checks to see if there's any marbles remaining
 				if(m.GetComponent<marble>().activeMarble == true){
-					b = false;
+					noMarblesRemaining = false;
 					break;
 				}
 			}
 			
-			if(b && endNotCalled){										//are there any marbles remaining? no - game over
+			if(noMarblesRemaining && endNotCalled){						//are there any marbles remaining? no - game over
 				StartCoroutine(EndGame());
 			}
 
-			bool r=true;
+			bool marblesAsleep=true;
 			
 			// Marbles with no rigidbody, or ones that have already fallen, are not waited on
 			// before the turn passes.
 			foreach(GameObject s in marbles) {							//(have the marbles slowed down?) are all the active marbles sleeping?
 				if(s.rigidbody != null && s.rigidbody.IsSleeping() == false && s.GetComponent<marble>().activeMarble == true){
-					r=false;
+					marblesAsleep=false;
 					break;
 				}
 			}
@@ -238,7 +238,7 @@ public class _gameController : MonoBehaviour {
 			
 			// The turn passes only when a straw has been removed and every active marble has come
 			// to rest.
-			if(r == true && strawDeleted == true){			//if marbles are asleep and a straw has been delted, advance the player
+			if(marblesAsleep == true && strawDeleted == true){	//if marbles are asleep and a straw has been delted, advance the player
 				currentPlayer++;										
 				
 				if(currentPlayer >= numberOfPlayers){
