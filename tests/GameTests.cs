@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test launches the game from host's scenes and drives it with the stand-in's input,
-/// at the points shared/JOBS.md gives.</summary>
+/// at the points where _gameController.Start puts the buttons.</summary>
 public class GameTests {
 	readonly StringWriter log = new StringWriter();
 
